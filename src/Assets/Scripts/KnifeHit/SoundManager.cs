@@ -20,6 +20,8 @@ namespace KnifeHit
         void Awake()
         {
             Instance = this;
+            AS = gameObject.AddComponent<AudioSource>();
+            hitAS = gameObject.AddComponent<AudioSource>();
             Init();
         }
 

@@ -1,0 +1,70 @@
+using UnityEngine;
+
+namespace SpinJump
+{
+    /// <summary>
+    /// 游戏数据
+    /// </summary>
+    public class GameManager
+    {
+        private static GameManager instance;
+
+        public static GameManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new GameManager();
+                }
+                return instance;
+            }
+        }
+
+        /// <summary>
+        /// 当前分数
+        /// </summary>
+        public static int Score;
+
+        /// <summary>
+        /// 看广告次数
+        /// </summary>
+        public static int ADTimes;
+
+        /// <summary>
+        /// 金币
+        /// </summary>
+        public static int Gold
+        {
+            get
+            {
+                return PlayerPrefs.GetInt("SpinJumpGold", 0);
+            }
+            set
+            {
+                PlayerPrefs.SetInt("SpinJumpGold", value);
+            }
+        }
+
+        public void SetUp()
+        {
+            ADTimes = PlayerPrefs.GetInt("SpinJumpADTimes", 0);
+        }
+
+        /// <summary>
+        /// 礼包是否已兑换
+        /// </summary>
+        public static bool IsGiftPackage(string key)
+        {
+            return PlayerPrefs.GetString("SpinJumpGiftPackage" + key) == "true";
+        }
+
+        /// <summary>
+        /// 记录礼包兑换
+        /// </summary>
+        public static void SetGiftPackage(string key, string value)
+        {
+            PlayerPrefs.SetString("SpinJumpGiftPackage" + key, value);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// 英雄触发器类型
+/// </summary>
+public enum HeroTriggerType
+{
+    ball,
+    foot,
+}
