@@ -12,7 +12,19 @@ namespace Example
         public static void RegisterAll()
         {
             Engine.RegisterScene("ComposeGameMenu", ComposeGameMenu);
+            RegisterEightNote();
+            RegisterBallJump();
+            RegisterSpinJump();
+            RegisterKnifeHit();
+            RegisterJump();
         }
+
+        // 每个游戏的 builder 在它自己的文件里
+        static partial void RegisterEightNote();
+        static partial void RegisterBallJump();
+        static partial void RegisterSpinJump();
+        static partial void RegisterKnifeHit();
+        static partial void RegisterJump();
 
         // 一个物体, 挂在 parent 下, 带上这些组件
         public static GameObject Go(string name, Transform parent = null, params Type[] components)
