@@ -1,4 +1,6 @@
+using DG.Tweening;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Jump
 {
@@ -38,9 +40,134 @@ namespace Jump
         /// </summary>
         public static Step CurrentStep;
 
+        public Step StepPrefab;
+        public Transform Player;
+        public Transform CameraTran;
+        public Text Text_Score;
+        public GameObject GameOverPanel;
+
+        /// <summary>
+        /// 按住一秒跳出的距离
+        /// </summary>
+        public float JumpSpeed = 5;
+        public float MinDistance = 2.5f;
+        public float MaxDistance = 4.5f;
+
+        Step NextStep;
+        Vector3 CameraOffset;
+        float PressTime;
+        bool Bo_Press;
+        bool Bo_Jump;
+
         void Awake()
         {
             instance = this;
+        }
+
+        void Start()
+        {
+            CameraOffset = CameraTran.position - Player.position;
+            GameInit();
+        }
+
+        void Update()
+        {
+            if (!Bo_GameStart || Bo_Jump)
+                return;
+            if (Input.GetMouseButtonDown(0))
+            {
+                Bo_Press = true;
+                PressTime = Time.time;
+            }
+            if (Input.GetMouseButtonUp(0) && Bo_Press)
+            {
+                Bo_Press = false;
+                Jump(Time.time - PressTime);
+            }
+        }
+
+        /// <summary>
+        /// 开始一局: 起点台阶和下一个台阶
+        /// </summary>
+        void GameInit()
+        {
+            Score = 0;
+            Text_Score.text = "0";
+            GameOverPanel.SetActive(false);
+            Bo_Press = false;
+            Player.position = Vector3.zero;
+            CameraTran.position = CameraOffset;
+            CurrentStep = CreatStep(Vector3.zero);
+            CreatNextStep();
+            Bo_GameStart = true;
+        }
+
+        Step CreatStep(Vector3 _pos)
+        {
+            Step _step = Instantiate(StepPrefab, _pos, Quaternion.identity);
+            _step.Direction = Direction;
+            return _step;
+        }
+
+        void CreatNextStep()
+        {
+            Direction = Random.Range(0, 2) == 0 ? 1 : -1;
+            Vector3 _dir = Direction == 1 ? Vector3.right : Vector3.forward;
+            NextStep = CreatStep(CurrentStep.transform.position + _dir * Random.Range(MinDistance, MaxDistance));
+            Debug.Log("下一个台阶: 距离 " + Vector3.Distance(Player.position, NextStep.transform.position).ToString("0.00") + (NextStep.Bo_Explode ? " 红色" : ""));
+        }
+
+        /// <summary>
+        /// 朝下一个台阶跳, 按得越久跳得越远
+        /// </summary>
+        void Jump(float _time)
+        {
+            Bo_Jump = true;
+            Step _from = CurrentStep;
+            CurrentStep = null;
+            Vector3 _start = Player.position;
+            Vector3 _dir = NextStep.transform.position - _start;
+            _dir.y = 0;
+            Vector3 _end = _start + _dir.normalized * _time * JumpSpeed;
+            float _value = 0;
+            DOTween.To(() => { return _value; }, (x) => { _value = x; }, 1, 0.5f).OnUpdate(() =>
+            {
+                Player.position = Vector3.Lerp(_start, _end, _value) + Vector3.up * Mathf.Sin(_value * Mathf.PI) * 2;
+            }).OnComplete(() =>
+            {
+                Bo_Jump = false;
+                Land(_from, _end);
+            });
+        }
+
+        void Land(Step _from, Vector3 _pos)
+        {
+            if (OnStep(NextStep, _pos))
+            {
+                CurrentStep = NextStep;
+                Score++;
+                Text_Score.text = Score.ToString();
+                JumpEvent();
+                CurrentStep.ReadTime();
+                CreatNextStep();
+                CameraTran.DOMove(CurrentStep.transform.position + CameraOffset, 0.5f);
+            }
+            else if (OnStep(_from, _pos))
+                CurrentStep = _from;
+            else
+                PlayerDie();
+        }
+
+        /// <summary>
+        /// 落点是否在台阶上
+        /// </summary>
+        bool OnStep(Step _step, Vector3 _pos)
+        {
+            if (_step == null || !_step.Cube.gameObject.activeSelf)
+                return false;
+            Vector3 _offset = _pos - _step.Cube.position;
+            Vector3 _size = _step.Cube.lossyScale;
+            return Mathf.Abs(_offset.x) <= _size.x / 2 && Mathf.Abs(_offset.z) <= _size.z / 2;
         }
 
         /// <summary>
@@ -49,6 +176,17 @@ namespace Jump
         public void PlayerDie()
         {
             Bo_GameStart = false;
+            GameOverPanel.SetActive(true);
+            Debug.Log("游戏结束, 得分 " + Score);
+        }
+
+        /// <summary>
+        /// 重新开始
+        /// </summary>
+        public void GameRestart()
+        {
+            GameRestartEvent();
+            GameInit();
         }
     }
 }
