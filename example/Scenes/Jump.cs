@@ -21,17 +21,18 @@ namespace Example
             ctrl.Player = Go("Player", null, typeof(MeshRenderer)).transform;
             ctrl.StepPrefab = Engine.Prefab("Step", JumpStep).GetComponent<Jump.Step>();
             var canvas = Go("Canvas");
-            ctrl.Text_Score = Text("Text_Score", canvas.transform);
+            ctrl.Text_Score = Text("Text_Score", canvas.transform, "0");
             ctrl.GameOverPanel = Go("GameOver", canvas.transform);
             Button("Restart", ctrl.GameOverPanel.transform, ctrl.GameRestart);
+            ctrl.GameOverPanel.SetActive(false);
         }
 
         static void JumpStep(GameObject go)
         {
             var step = go.AddComponent<Jump.Step>();
             var cube = Add<MeshRenderer>("Cube", go.transform);
-            cube.material = Material("Step");
-            cube.material.SetColor("_EmissionColor", Color.black);
+            cube.sharedMaterial = Material("Step");
+            cube.sharedMaterial.SetColor("_EmissionColor", Color.black);
             step.Cube = cube.transform;
             step.Cube.localPosition = new Vector3(0, -0.5f, 0);
             step.Cube.localScale = new Vector3(2, 1, 2);
