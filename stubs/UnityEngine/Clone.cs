@@ -69,7 +69,7 @@ namespace UnityEngine
                 bool stub = t.Assembly == typeof(Engine).Assembly;
                 foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    bool serialized = stub || (f.IsPublic && !f.IsInitOnly && !f.IsNotSerialized) || f.IsDefined(typeof(SerializeField), false);
+                    bool serialized = !f.IsNotSerialized && (stub || (f.IsPublic && !f.IsInitOnly) || f.IsDefined(typeof(SerializeField), false));
                     if (!serialized) continue;
                     object v = Value(f.GetValue(from), map, stub);
                     if (v != Skip) f.SetValue(to, v);
