@@ -46,9 +46,46 @@ namespace SpinJump
         /// </summary>
         public Material NormalBoardM;
 
+        /// <summary>
+        /// 楼层预制体
+        /// </summary>
+        public GameObject BoardPrefab;
+
+        /// <summary>
+        /// 开局楼层数
+        /// </summary>
+        public int StartBoardCount = 6;
+
+        /// <summary>
+        /// 第一层的高度和层间距
+        /// </summary>
+        public float FirstBoardY = 2.5f;
+        public float BoardSpace = 3;
+
         void Awake()
         {
             instance = this;
+        }
+
+        void OnEnable()
+        {
+            GameReviveEvent += GameRevive;
+        }
+
+        void OnDisable()
+        {
+            GameReviveEvent -= GameRevive;
+        }
+
+        void Start()
+        {
+            GameInit();
+        }
+
+        //复活: 当前楼层的危险块变安全
+        void GameRevive()
+        {
+            CurrentBoard.ChangeToNormal();
         }
 
         /// <summary>
@@ -56,6 +93,10 @@ namespace SpinJump
         /// </summary>
         public void CreatBoard()
         {
+            FloorCount++;
+            GameObject __go = Instantiate(BoardPrefab, Cylinder);
+            DateSetting.SetLocalPositionY(__go.transform, FirstBoardY - (FloorCount - 1) * BoardSpace);
+            BoardList.Add(__go.GetComponent<Board>());
         }
 
         /// <summary>
@@ -63,6 +104,18 @@ namespace SpinJump
         /// </summary>
         public void GameInit()
         {
+            GameManager.Score = 0;
+            FloorCount = 0;
+            BoardList.Clear();
+            Bo_revive = true;
+            Sphere.Bo_alive = true;
+            Sphere.Combo = 1;
+            DateSetting.SetEulerAnglesY(Cylinder, 0);
+            for (int i = 0; i < StartBoardCount; i++)
+            {
+                CreatBoard();
+            }
+            CurrentBoard = BoardList[0];
         }
     }
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace SpinJump
 {
@@ -7,6 +8,19 @@ namespace SpinJump
     /// </summary>
     public class SkinItem : MonoBehaviour
     {
+        /// <summary>
+        /// 皮肤图片
+        /// </summary>
+        public Image SkinImage;
+        /// <summary>
+        /// 价格
+        /// </summary>
+        public Text PriceText;
+        /// <summary>
+        /// 锁
+        /// </summary>
+        public GameObject LockGO;
+
         SkinInfo skinInfo;
 
         /// <summary>
@@ -15,6 +29,8 @@ namespace SpinJump
         public void InitSkin(SkinInfo _skinInfo)
         {
             skinInfo = _skinInfo;
+            SkinImage.sprite = Resources.Load<Sprite>("SpinJumpSkins/" + skinInfo.Index);
+            PriceText.text = skinInfo.Price.ToString();
             UpdateSkin();
         }
 
@@ -28,6 +44,7 @@ namespace SpinJump
                 return;
             }
             skinInfo.IsLock = PlayerPrefs.GetInt("SpinJumpskin" + skinInfo.Index) != 1;
+            LockGO.SetActive(skinInfo.IsLock);
         }
     }
 }
