@@ -70,8 +70,8 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (var go in objects.ToArray()) go.destroyed = true;
-            foreach (var go in objects) foreach (var c in go.components) c.destroyed = true;
+            // 像卸载场景一样销毁一切, 脚本借 OnDisable/OnDestroy 退订静态事件
+            foreach (var root in Roots().ToArray()) DestroyNow(root);
             objects.Clear(); pendingDestroys.Clear(); coroutines.Clear(); invokes.Clear(); prefabs.Clear();
             log.Clear(); errors.Clear();
             pendingScene = null; currentScene = null; quitRequested = false; deferDepth = prefabDepth = 0;
