@@ -115,7 +115,10 @@ namespace Example
                         AddColor(parts, image.color);
                         break;
                     case SpriteRenderer sprite: parts.Add("sprite " + Name(sprite.sprite)); AddColor(parts, sprite.color); break;
-                    case tk2dBaseSprite tk: parts.Add("sprite " + (tk.CurrentSpriteName ?? "-")); AddColor(parts, tk.color); break;
+                    case tk2dBaseSprite tk:
+                        parts.Add("sprite " + (tk.CurrentSpriteName ?? "-")); AddColor(parts, tk.color);
+                        if (go.GetComponent<Renderer>() is Renderer r && !r.enabled) parts.Add("not drawn");
+                        break;
                     case CanvasGroup group: parts.Add("alpha " + group.alpha.ToString("0.##", CultureInfo.InvariantCulture)); break;
                     case Toggle toggle: parts.Add(toggle.isOn ? "on" : "off"); if (!toggle.IsInteractable()) parts.Add("locked"); break;
                     case Button button: parts.Add(button.IsInteractable() ? "button" : "button (disabled)"); break;
