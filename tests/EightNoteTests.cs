@@ -17,6 +17,7 @@ namespace Tests
             GlobalData.gameMode = GameModel.LEVEL;
             GlobalData.curLevel = GlobalData.isBafenFirst = GlobalData.shield = GlobalData.health = GlobalData.reviveTimes = 0;
             Singleton<GameEvent>.DestroyInstance();
+            Microphone.level = 0;
         }
 
         static void Title()
@@ -165,6 +166,216 @@ namespace Tests
             Assert.Equal(1, PlayerPrefs.GetInt(pref));
             Assert.Equal(1, GlobalData.shield + GlobalData.health);
             Assert.Equal("GameScene", Engine.currentScene);
+        }
+
+        // 从标题进入游戏: 第一关 (跳过奖励) 或无尽模式
+        static HeroCtrl Play(string button = "Level_1", float x = 0)
+        {
+            Title();
+            Do("click " + Panel + button);
+            if (button != "EndlessBtn") Do("click " + Panel + "selecEnterPanel/SkipBtn");
+            Do("wait 1.2");
+            HeroCtrl.instance.transform.position = new Vector3(x, 0.3f, 0);
+            return HeroCtrl.instance;
+        }
+
+        static Vector3 Pos => HeroCtrl.instance.transform.position;
+
+        // 走一段时间, 返回到达的最高点
+        static float Run(float seconds)
+        {
+            float top = Pos.y;
+            for (int i = 0; i < seconds * 60; i++)
+            {
+                Engine.Step();
+                top = Mathf.Max(top, Pos.y);
+            }
+            return top;
+        }
+
+        [Theory]
+        [InlineData("Level_1")]
+        [InlineData("EndlessBtn")]
+        public void SilenceStandsSpeakingWalksLouderJumps(string button)
+        {
+            Play(button);
+            Run(1);
+            Assert.Equal(0, Pos.x, 2);
+            Do("mic 0.1");
+            Assert.True(Run(1) < 0.35f);
+            Assert.True(Pos.x > 0.5f);
+            Assert.True(Mathf.Abs(Pos.x - Camera.main.transform.position.x) < 0.05f);
+            Do("mic 0.5");
+            Assert.True(Run(0.5f) > 0.6f);
+            string shown = GameObject.Find("UI/Time/TimeText").GetComponent<TextMesh>().text;
+            Assert.Equal(": " + (button == "EndlessBtn" ? TimeCtrl.instance.distance.ToString("0.00") : TimeCtrl.instance.time.ToString("0.000")), shown);
+            if (button == "Level_1") Assert.True(TimeCtrl.instance.time > 2.4f);
+            HeroCtrl.instance.bar.Value = 0.8f;
+            Engine.Step();
+            Assert.Equal(0.8f, PlayerPrefs.GetFloat("lingmin"));
+        }
+
+        [Theory]
+        [InlineData(1, 1, 2, "UnLockNum2")]
+        [InlineData(2, 2, 3, "UnLockNum3")]
+        [InlineData(3, 3, 4, null)]
+        [InlineData(1, 3, 3, "UnLockNum2")]
+        public void FinishingShowsTheTimeAndUnlocksTheNextLevel(int level, int before, int after, string opens)
+        {
+            PlayerPrefs.SetInt("UnLockNum", before);
+            PlayerPrefs.SetInt("UnLockNum" + level, 1);
+            Play("Level_" + level, 30);
+            Do("mic 0.1");
+            Do("wait 2");
+            Assert.Equal(TimeCtrl.instance.time.ToString("0.00"), GameObject.Find("UI/GamePanelMgr/OverPanel/FinishObj/FinishTimeText").GetComponent<TextMesh>().text);
+            Assert.Equal(after, PlayerPrefs.GetInt("UnLockNum"));
+            if (opens != null) Assert.Equal(1, PlayerPrefs.GetInt(opens));
+            Assert.Contains("Authenticate : False", Engine.log);
+        }
+
+        const string Revive = "UI/GamePanelMgr/RevivePanel/";
+
+        [Theory]
+        [InlineData("Level_1", 4, "die", "1")]
+        [InlineData("Level_1", 9, "monster", "1")]
+        [InlineData("EndlessBtn", 0, "die", "3")]
+        public void DeathOffersARevivalThenTheOverPanel(string button, float x, string cause, string chances)
+        {
+            Play(button, x);
+            Do("mic 0.1");
+            Do("wait 4");
+            Assert.Contains("~~~~~~~~~~~~~~~~~~~~~~~~~~" + cause, Engine.log);
+            Assert.Equal(chances, GameObject.Find(Revive + "ReviveTimesText").GetComponent<TextMesh>().text);
+            Do("click " + Revive + "WatchAdBtn");
+            Assert.Equal(1, GameObject.Find(Revive + "NoAdText").GetComponent<TextMesh>().color.a);
+            Do("click " + Revive + "CloseBtn");
+            Do("wait 0.5");
+            string progress = button == "EndlessBtn" ? TimeCtrl.instance.distance.ToString("0.00") : TimeCtrl.instance.progress + "%";
+            Assert.Equal(progress, GameObject.Find("UI/GamePanelMgr/GameCanvas/OverObj/ProgressText").GetComponent<TextMesh>().text);
+        }
+
+        [Fact]
+        public void AGrantedAdRevivesAtTheLastPointBehind()
+        {
+            Play("Level_1", 13);
+            Do("mic 0.1");
+            Do("wait 3");
+            TJAds.testGrant = true;
+            Do("click " + Revive + "WatchAdBtn");
+            Assert.Equal(7.5f, Pos.x, 1);
+            Assert.Equal(0.5f, Pos.y, 1);
+            Assert.Null(GameObject.Find("UI/GamePanelMgr/RevivePanel"));
+            Assert.Equal(1, Time.timeScale);
+            Do("wait 1");
+            Assert.True(Pos.x > 7.6f);
+        }
+
+        // 走进第一个缺口, 不复活
+        static void Over()
+        {
+            HeroCtrl.instance.transform.position = new Vector3(4, 0.3f, 0);
+            Do("mic 0.1");
+            Do("wait 4");
+            Do("click " + Revive + "CloseBtn");
+            Do("wait 0.5");
+        }
+
+        [Theory]
+        [InlineData(true, "UI/GamePanelMgr/GameCanvas/OverObj/RestartBtn", "GameScene")]
+        [InlineData(true, "UI/GamePanelMgr/GameCanvas/OverObj/BackBtn", "UIScene")]
+        [InlineData(false, "UI/GameUICtrl/BackBtn", "UIScene")]
+        public void RestartAndBackLeaveThePlay(bool die, string button, string scene)
+        {
+            var hero = Play();
+            if (die) Over();
+            Do("click " + button);
+            Do("wait 1.2");
+            Assert.Equal(scene, Engine.currentScene);
+            Assert.True(hero == null);
+            Assert.Equal(scene == "UIScene", UISceneMgr.instance != null);
+        }
+
+        [Fact]
+        public void ShareCapturesTheCameraForTheSdk()
+        {
+            Play();
+            Over();
+            Do("click UI/GamePanelMgr/GameCanvas/OverObj/ShareBtn");
+            string capture = Application.persistentDataPath + "/ShareCapture.png";
+            Assert.True(File.Exists(capture));
+            Assert.Contains(Engine.log, line => line.StartsWith("Share: 八分音符酱 | ") && line.Contains(capture));
+        }
+
+        [Fact]
+        public void EndlessLoadsChunksAheadWithTheirRevivePoints()
+        {
+            Play("EndlessBtn");
+            var map = GameObject.Find("Map").transform;
+            Assert.Equal(3, map.childCount);
+            HeroCtrl.instance.transform.position = new Vector3(12, 2, 0);
+            Engine.Step();
+            Assert.Equal(4, map.childCount);
+            Assert.True(ReviveMgr.instance.GetRevivePoints(new Vector3(100, 0, 0)).x > 21.5f);
+        }
+
+        [Theory]
+        [InlineData(0.5f, 0.04f, false, false)]
+        [InlineData(0.5f, 0.1f, true, false)]
+        [InlineData(0.5f, 0.2f, true, true)]
+        [InlineData(1f, 0.04f, true, false)]
+        [InlineData(0f, 0.06f, false, false)]
+        [InlineData(0.5f, 1f, true, true)]
+        public void LoudnessThresholdsFollowTheSensitivity(float sensitivity, float mic, bool walks, bool jumps)
+        {
+            PlayerPrefs.SetFloat("lingmin", sensitivity);
+            Play();
+            Do("mic " + mic.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            float top = Run(1.5f);
+            Assert.Equal(walks, Pos.x > 0.1f);
+            Assert.Equal(jumps, top > 0.4f);
+        }
+
+        [Theory]
+        [InlineData(5, 0, 0.3f)]
+        [InlineData(10, 7.5f, 0.5f)]
+        [InlineData(40, 26.5f, 0.5f)]
+        public void ReviveReturnsToTheLastPointBehind(float x, float px, float py)
+        {
+            Play();
+            Assert.Equal(new Vector3(px, py, 0), ReviveMgr.instance.GetRevivePoints(new Vector3(x, 0, 0)));
+        }
+
+        [Theory]
+        [InlineData("Level_1", 15.75f, 50)]
+        [InlineData("Level_1", 40, 100)]
+        [InlineData("EndlessBtn", -1, 0)]
+        [InlineData("EndlessBtn", 5.5f, 5.5f)]
+        public void ProgressAndDistance(string button, float x, float shown)
+        {
+            Play(button, x);
+            Assert.Equal(shown, button == "EndlessBtn" ? TimeCtrl.instance.distance : TimeCtrl.instance.progress);
+        }
+
+        [Fact]
+        public void AMonsterActsNearTheHeroAndBothItAndTheMovingFloorKeepToTheirLimits()
+        {
+            Play();
+            var map = GameObject.Find("Map/Level_1(Clone)").transform;
+            Transform monster = map.Find("Monster_0"), floor = map.Find("MoveFloor");
+            Do("wait 1");
+            Assert.Equal(11, monster.position.x);
+            HeroCtrl.instance.transform.position = new Vector3(5, 0.3f, 0);
+            float[] lo = { 99, 99 }, hi = { -99, -99 };
+            for (int i = 0; i < 600; i++)
+            {
+                Engine.Step();
+                lo[0] = Mathf.Min(lo[0], monster.position.x); hi[0] = Mathf.Max(hi[0], monster.position.x);
+                lo[1] = Mathf.Min(lo[1], floor.position.x); hi[1] = Mathf.Max(hi[1], floor.position.x);
+            }
+            Assert.InRange(lo[0], 9.95f, 10.05f);
+            Assert.InRange(hi[0], 11.95f, 12.05f);
+            Assert.InRange(lo[1], 22.95f, 23.05f);
+            Assert.InRange(hi[1], 24.95f, 25.05f);
         }
     }
 }

@@ -9,7 +9,9 @@ namespace Example
         static partial void RegisterEightNote()
         {
             Engine.RegisterScene("UIScene", EightNoteUIScene);
+            Engine.RegisterScene("GameScene", EightNoteGameScene);
             Engine.RegisterPrefab("SoundMgr", () => Engine.Prefab("SoundMgr", SoundMgr));
+            EightNoteMaps();
         }
 
         // tk2d 的精灵和按钮
