@@ -121,8 +121,16 @@ namespace UnityEngine.UI
             set { m_Text = value ?? ""; if (textComponent != null) textComponent.text = m_Text; onValueChanged.Invoke(m_Text); }
         }
     }
-    public class ScrollRect : Behaviour
+    public class ScrollRect : MonoBehaviour
     {
+        // 手指拖着内容走: 每个子物体一屏宽; 手指停下或松开, 速度归零 (不模拟惯性)
+        void Update()
+        {
+            if (!horizontal || content == null || content.childCount < 2 || Input.touchCount == 0) return;
+            var t = Input.GetTouch(0);
+            velocity = t.phase == TouchPhase.Moved ? t.deltaPosition / Time.unscaledDeltaTime : Vector2.zero;
+            if (t.deltaPosition.x != 0) horizontalNormalizedPosition -= t.deltaPosition.x / (Screen.width * (content.childCount - 1));
+        }
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         public Transform content;

@@ -7,6 +7,12 @@ namespace KnifeHit
     /// </summary>
     public class GameManager : MonoBehaviour
     {
+        void Awake()
+        {
+            //默认的飞刀已拥有
+            PlayerPrefs.SetInt("KnifeKnifeHit0", 0);
+        }
+
         /// <summary>
         /// 金币(番茄)
         /// </summary>

@@ -16,6 +16,7 @@ namespace KnifeHit
         void Awake()
         {
             Instance = this;
+            Init();
         }
 
         public void Init()
