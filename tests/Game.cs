@@ -13,8 +13,8 @@ namespace Tests
     {
         protected Game()
         {
-            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")));
             Engine.Reset();
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N")));
             TJAds.testGrant = false;
             TJIap.testPaid = false;
             Scenes.RegisterAll();
