@@ -83,6 +83,11 @@ namespace UnityEngine
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             var type = v.GetType();
             if (v is string || type.IsPrimitive || type.IsEnum || type.IsValueType) return v;
+            if (v is Delegate d && d.Target != null)
+            {
+                object target = Captured(d.Target, map);
+                return target == d.Target ? v : Delegate.CreateDelegate(type, target, d.Method);
+            }
             if (v is Array a)
             {
                 var copy = Array.CreateInstance(type.GetElementType(), a.Length);
@@ -98,14 +103,26 @@ namespace UnityEngine
             if (type.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(type))
             {
                 var copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
-                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                {
-                    object fv = Value(f.GetValue(v), map, true);
-                    if (fv != Skip) f.SetValue(copy, fv);
-                }
+                // 基类的私有字段也算 (UnityEvent 的监听表)
+                for (var t = type; t != null; t = t.BaseType)
+                    foreach (var f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                    {
+                        object fv = Value(f.GetValue(v), map, true);
+                        if (fv != Skip) f.SetValue(copy, fv);
+                    }
                 return copy;
             }
             return lenient ? v : Skip;
+        }
+
+        // 监听 (UnityEvent 里的委托) 像 Unity 的持久监听: 目标和它捕获的物体指向副本
+        static object Captured(object v, Dictionary<Object, Object> map)
+        {
+            if (v is Object || v is Delegate) return Value(v, map, true);
+            if (v == null || !v.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false)) return v;
+            var copy = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(v, null);
+            foreach (var f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)) f.SetValue(copy, Captured(f.GetValue(v), map));
+            return copy;
         }
     }
 }

@@ -124,7 +124,10 @@ namespace UnityEngine
         {
             get
             {
-                Vector2 s = Size; var b = Collider.Box(transform, offset, new Vector3(s.x, s.y, 0));
+                Vector2 s = Size; Vector3 k = transform.lossyScale;
+                // 圆转动时外框不变
+                var b = this is CircleCollider2D ? new Bounds(transform.TransformPoint(offset), new Vector3(s.x, s.y, 0) * Math.Max(Math.Abs(k.x), Math.Abs(k.y)))
+                    : Collider.Box(transform, offset, new Vector3(s.x, s.y, 0));
                 b.extents.z = float.MaxValue / 4;
                 return b;
             }
