@@ -69,8 +69,8 @@ namespace Example
                 var info = m.AddComponent<MapInfo>();
                 info.mapCloneType = type;
                 var floor = Go(walls == null ? "AddFloor" : "Floor", m.transform);
-                floor.transform.localPosition = new Vector3(0, 0.4f, 0);
-                floor.AddComponent<BoxCollider2D>().size = new Vector2(9, 0.2f);
+                floor.transform.localPosition = new Vector3(0, 0.3f, 0);
+                floor.AddComponent<BoxCollider2D>().size = new Vector2(9, 0.4f);
                 if (walls == null) return;
                 floor.AddComponent<MapColliderCtrol>().mapInfo = info;
                 foreach (float x in walls)

@@ -215,10 +215,10 @@ namespace UnityEngine
             for (int i = 0; i < cols.Count; i++)
                 for (int j = i + 1; j < cols.Count; j++)
                     Contact(cols[i], cols[j], cols[i].attachedRigidbody, cols[j].attachedRigidbody, now, false);
-            var cols2 = Colliders2D().Where(c => c.attachedRigidbody == null || c.attachedRigidbody.simulated).ToList();
+            var cols2 = Colliders2D().Select(c => (c, body: c.attachedRigidbody)).Where(p => p.body == null || p.body.simulated).ToList();
             for (int i = 0; i < cols2.Count; i++)
                 for (int j = i + 1; j < cols2.Count; j++)
-                    Contact(cols2[i], cols2[j], cols2[i].attachedRigidbody, cols2[j].attachedRigidbody, now, true);
+                    Contact(cols2[i].c, cols2[j].c, cols2[i].body, cols2[j].body, now, true);
             foreach (var gone in contacts.Where(p => !now.Contains(p)).ToList())
             {
                 contacts.Remove(gone);
