@@ -75,7 +75,8 @@ namespace UnityEngine
             objects.Clear(); pendingDestroys.Clear(); coroutines.Clear(); invokes.Clear(); prefabs.Clear();
             log.Clear(); errors.Clear();
             pendingScene = null; currentScene = null; quitRequested = false; deferDepth = prefabDepth = 0;
-            Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Screen.orientation = ScreenOrientation.Portrait;
+            Time.Reset(); Input.Reset(); PlayerPrefs.Reload(); Physics.Reset(); Screen.orientation = ScreenOrientation.Portrait;
+            AudioListener.volume = 1; AudioListener.pause = false; Microphone.level = 0;
             Resetting?.Invoke();
         }
 

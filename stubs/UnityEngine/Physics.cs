@@ -165,6 +165,7 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
         static readonly HashSet<(Behaviour, Behaviour)> contacts = new HashSet<(Behaviour, Behaviour)>();
+        internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); contacts.Clear(); }
 
         internal static IEnumerable<Collider> Colliders() =>
             Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<Collider>().Where(c => c.enabled && !c.destroyed).ToList();
