@@ -30,7 +30,7 @@ namespace UnityEngine
         public static event Action<float, float> TweenUpdate;
         public static event Action Resetting;
 
-        internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
+        internal class Invocation { public MonoBehaviour owner; public string method; public float at; }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RegisterPrefab(string path, Func<GameObject> build) { prefabBuilders[path] = build; prefabs.Remove(path); }
@@ -62,7 +62,6 @@ namespace UnityEngine
             }
             foreach (var root in Roots().Where(r => !r.keep).ToArray()) DestroyNow(root);
             currentScene = name;
-            Time.levelLoadTime = Time.time;
             deferDepth++;
             try { build(); } finally { deferDepth--; }
             Sync(Roots().ToArray());
@@ -103,7 +102,7 @@ namespace UnityEngine
             foreach (var inv in invokes.ToArray())
             {
                 if (!invokes.Contains(inv) || Time.time + 1e-5f < inv.at) continue;
-                if (inv.repeat > 0) inv.at += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (inv.owner) Call(inv.owner, inv.method, null);
             }
             foreach (var co in coroutines.ToArray())
@@ -287,9 +286,6 @@ namespace UnityEngine
     public class YieldInstruction { }
     public class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float time) { seconds = time; } }
-    public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
-    public class WaitUntil : YieldInstruction { internal Func<bool> predicate; public WaitUntil(Func<bool> predicate) { this.predicate = predicate; } }
 
     public sealed class Coroutine : YieldInstruction
     {
@@ -299,7 +295,7 @@ namespace UnityEngine
         internal bool done;
         internal string methodName;
         internal int lastFrame = -1;
-        float until; bool realtime; Coroutine waitFor; Func<bool> predicate;
+        float until; bool realtime; Coroutine waitFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; stack.Push(routine); }
 
@@ -308,7 +304,6 @@ namespace UnityEngine
             get
             {
                 if (waitFor != null) return waitFor.done;
-                if (predicate != null) return predicate();
                 return (realtime ? Time.unscaledTime : Time.time) + 1e-5f >= until;
             }
         }
@@ -316,7 +311,7 @@ namespace UnityEngine
         internal void Advance()
         {
             lastFrame = Time.frameCount;
-            waitFor = null; predicate = null; until = 0; realtime = false;
+            waitFor = null; until = 0; realtime = false;
             while (!done)
             {
                 var top = stack.Peek();
@@ -336,7 +331,6 @@ namespace UnityEngine
                     case WaitForSeconds w: until = Time.time + w.seconds; break;
                     case WaitForSecondsRealtime r: until = Time.unscaledTime + r.seconds; realtime = true; break;
                     case Coroutine c: waitFor = c; break;
-                    case WaitUntil u: predicate = u.predicate; break;
                 }
                 return;
             }
@@ -356,6 +350,5 @@ namespace UnityEngine
         public static Object Load(string path) => Engine.LoadResource(path, typeof(Object));
         public static Object Load(string path, Type type) => Engine.LoadResource(path, type);
         public static T Load<T>(string path) where T : Object => Engine.LoadResource(path, typeof(T)) as T;
-        public static void UnloadUnusedAssets() { }
     }
 }

@@ -86,7 +86,7 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public Vector3 center;
-        public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f;
+        public float radius = 0.5f, height = 2;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public override Bounds bounds
@@ -135,7 +135,6 @@ namespace UnityEngine
     }
     public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; internal override Vector2 Size => size; }
     public class CircleCollider2D : Collider2D { public float radius = 0.5f; internal override Vector2 Size => new Vector2(radius * 2, radius * 2); }
-    public class PolygonCollider2D : Collider2D { internal override Vector2 Size => Vector2.one; }
 
     public class Collision
     {

@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         static float scaledDelta = Engine.FrameTime;
         internal static bool inFixedStep;
-        internal static float levelLoadTime;
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float time { get; private set; }
@@ -19,8 +18,6 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : scaledDelta;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelLoadTime;
 
         internal static void Advance()
         {
@@ -29,7 +26,7 @@ namespace UnityEngine
             time += scaledDelta;
             unscaledTime += Engine.FrameTime;
         }
-        internal static void Reset() { time = unscaledTime = fixedTime = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { time = unscaledTime = fixedTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
@@ -58,8 +55,6 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
         public static bool GetMouseButtonUp(int button) => button == 0 && mouseUp;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKey(KeyCode key) => keysDown.Contains(key);
-        public static bool anyKeyDown => keysDown.Count > 0 || mouseDown;
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var v) ? v : 0;
 
         internal static void Set(TouchPhase phase, float x, float y)
@@ -93,9 +88,7 @@ namespace UnityEngine
     public static class Application
     {
         public static bool runInBackground;
-        public static int targetFrameRate = -1;
         public static bool isPlaying => true;
-        public static bool isMobilePlatform => true;
         public static RuntimePlatform platform => RuntimePlatform.Android;
         public static string loadedLevelName => Engine.currentScene;
         public static SystemLanguage systemLanguage =>
@@ -112,7 +105,6 @@ namespace UnityEngine
         }
         public static void LoadLevel(string name) { Engine.pendingScene = name; }
         public static void Quit() => Engine.Quit();
-        public static void OpenURL(string url) => Debug.Log("OpenURL: " + url);
     }
 
     public static class Screen
@@ -132,11 +124,8 @@ namespace UnityEngine
             Engine.log.Add(text);
             Console.WriteLine(text);
         }
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Log(message);
         public static void LogError(object message) => Log(message);
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color)) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color)) { }
     }
 
     public static class PlayerPrefs
@@ -177,8 +166,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
     }
 
     public static class JsonUtility

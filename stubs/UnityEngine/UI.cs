@@ -57,7 +57,6 @@ namespace UnityEngine.UI
         public bool preserveAspect;
         public void SetNativeSize() { }
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
     public class Text : MaskableGraphic
     {
         public string text = "";
@@ -138,8 +137,6 @@ namespace UnityEngine.UI
         public bool horizontal = true, vertical = true, inertia = true;
         [SerializeField] Vector2 m_Normalized;
         public float horizontalNormalizedPosition { get { return m_Normalized.x; } set { m_Normalized.x = Mathf.Clamp01(value); onValueChanged.Invoke(m_Normalized); } }
-        public float verticalNormalizedPosition { get { return m_Normalized.y; } set { m_Normalized.y = Mathf.Clamp01(value); onValueChanged.Invoke(m_Normalized); } }
-        public Vector2 normalizedPosition { get { return m_Normalized; } set { m_Normalized = value; onValueChanged.Invoke(m_Normalized); } }
     }
     public class Canvas : Behaviour { public int sortingOrder; }
 }
