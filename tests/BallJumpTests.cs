@@ -188,7 +188,7 @@ namespace Tests
         [Fact]
         public void UnlocksAreKeptInTheSkinFileAcrossStarts()
         {
-            string file = Application.persistentDataPath + "SkinInfo.Json";
+            string file = Application.persistentDataPath + "/SkinInfo.Json";
             Start();
             Assert.False(UIManager._instance.IsUnLock(1, 12));
             UIManager._instance.UnLockSkin(12);

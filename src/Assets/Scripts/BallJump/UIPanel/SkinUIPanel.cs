@@ -197,9 +197,9 @@ namespace BallJump
 
 		void ReadLoadSkinFile() {
 			#if UNITY_EDITOR
-			path = Application.persistentDataPath+"SkinInfo.Json";
+			path = Application.persistentDataPath+"/SkinInfo.Json";
 			#else
-			path = Application.persistentDataPath+"SkinInfo.Json";
+			path = Application.persistentDataPath+"/SkinInfo.Json";
 			#endif
 			CreateInitFile();
 		}
