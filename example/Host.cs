@@ -58,7 +58,16 @@ namespace Example
             }
         }
 
-        public static GameObject Find(string path) => GameObject.Find(path);
+        // 路径的最后一段可以是 名字#N: 同名的活着的兄弟里的第 N 个 (从 0 数起)
+        public static GameObject Find(string path)
+        {
+            int mark = path.LastIndexOf('#'), slash = path.LastIndexOf('/');
+            if (slash < 0 || mark < slash) return GameObject.Find(path);
+            var parent = GameObject.Find(path.Substring(0, slash));
+            if (parent == null || !int.TryParse(path.Substring(mark + 1), out int n)) return null;
+            string name = path.Substring(slash + 1, mark - slash - 1);
+            return parent.transform.Cast<Transform>().Select(t => t.gameObject).Where(g => g.name == name && g.activeSelf).ElementAtOrDefault(n);
+        }
 
         public static string Click(string path)
         {
@@ -123,6 +132,7 @@ namespace Example
                     case Toggle toggle: parts.Add(toggle.isOn ? "on" : "off"); if (!toggle.IsInteractable()) parts.Add("locked"); break;
                     case Button button: parts.Add(button.IsInteractable() ? "button" : "button (disabled)"); break;
                     case tk2dUIItem _: parts.Add("button"); break;
+                    case MeshRenderer mesh when mesh.sharedMaterial?.mainTexture != null: parts.Add("texture " + mesh.sharedMaterial.mainTexture.name); break;
                     case Camera cam: parts.Add("background " + Hex(cam.backgroundColor)); break;
                 }
             }

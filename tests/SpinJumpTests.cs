@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Xml.Linq;
+using Example;
 using SpinJump;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,7 +18,7 @@ namespace Tests
             GameCtrl.GameStartEvent = GameCtrl.GameOverEvent = GameCtrl.GameReviveEvent = GameCtrl.GameRestartEvent = delegate { };
         }
 
-        static GameObject Find(string path) => GameObject.Find(path);
+        static GameObject Find(string path) => Host.Find(path);
         static string Prompt => Find("Canvas/Gift/Prompt").GetComponent<Text>().text;
 
         // 拖动: 横向 dx 像素, 圆柱转 -dx * 10 / 1280 * 68 度
@@ -47,6 +48,51 @@ namespace Tests
             Assert.NotNull(Find("Canvas/Rate"));
             Do("click Canvas/PlayBtn");
             Assert.Equal("SpinJumGameScene", Engine.currentScene);
+        }
+
+        // 金币不够买不了; 够就付钱解锁; 点已解锁的皮肤就选用, 游戏里的小球穿上它
+        [Fact]
+        public void ShopBuysWithEnoughGoldAndTheBallWearsTheChosenSkin()
+        {
+            Load("SpinJumpChooseScene");
+            Do("click Canvas/ShopBtn");
+            GameManager.Gold = 49;
+            Do("click Canvas/Shop/List/skin(Clone)#1");
+            Assert.Equal(49, GameManager.Gold);
+            Assert.True(Find("Canvas/Shop/List/skin(Clone)#1").transform.Find("Lock").gameObject.activeSelf);
+            GameManager.Gold = 60;
+            Do("click Canvas/Shop/List/skin(Clone)#1");
+            Assert.Equal(10, GameManager.Gold);
+            Assert.False(Find("Canvas/Shop/List/skin(Clone)#1").transform.Find("Lock").gameObject.activeSelf);
+            Assert.Equal(0, GameManager.CurrentSkin);
+            Do("click Canvas/Shop/List/skin(Clone)#1");
+            Assert.Equal(10, GameManager.Gold);
+            Do("click Canvas/PlayBtn");
+            Do("wait 0.1");
+            Assert.Equal("1", Find("Sphere").GetComponent<MeshRenderer>().material.mainTexture.name);
+        }
+
+        // 分数文字跟着分数走; 结束时最高分只升不降, 新开一局还在
+        [Fact]
+        public void ScoreTextCountsAndTheRecordIsKeptAfterGameOver()
+        {
+            Load("SpinJumGameScene");
+            GameCtrl.BoardList[1].transform.SetEulerAnglesY(75); // 转到 195 度后, 第二层的危险块(180 度)在小球下面
+            Do("wait 1");
+            Turn(ToGap);
+            while (GameManager.Score == 0) Do("wait 0.1");
+            Assert.Equal("1", Find("Canvas/Score").GetComponent<Text>().text);
+            Do("wait 3");
+            Assert.False(Sphere.Bo_alive);
+            Assert.Equal(1, GameManager.Record);
+            Do("click Canvas/BlackMask/Restart");
+            Do("wait 1");
+            Turn(ToDanger);
+            Do("wait 2");
+            Assert.False(Sphere.Bo_alive);
+            Assert.Equal(1, GameManager.Record);
+            Load("SpinJumGameScene");
+            Assert.Equal("1", Find("Canvas/Record").GetComponent<Text>().text);
         }
 
         [Theory]

@@ -20,6 +20,7 @@ namespace Example
                 item.SkinImage = go.GetComponent<Image>();
                 item.PriceText = Text("Price", go.transform);
                 item.LockGO = Go("Lock", go.transform, typeof(Image));
+                go.AddComponent<Button>().onClick.AddListener(item.ClickSkin);
                 return go;
             });
         }
@@ -85,7 +86,9 @@ namespace Example
             var scene = canvas.gameObject.AddComponent<SpinJump.GameScene>();
             scene.UICamera = ui;
             scene.RecordText = Text("Record", canvas).gameObject;
+            scene.RecordText.AddComponent<ScoreLabel>().Bo_record = true;
             scene.ScoreText = Text("Score", canvas).gameObject;
+            scene.ScoreText.AddComponent<ScoreLabel>();
             scene.ScoreText.SetActive(false);
             scene.BlackMask = Button("BlackMask", canvas, scene.Restart).gameObject;
             scene.BlackMask.SetActive(false);

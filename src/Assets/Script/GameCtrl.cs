@@ -70,11 +70,13 @@ namespace SpinJump
         void OnEnable()
         {
             GameReviveEvent += GameRevive;
+            GameOverEvent += GameOver;
         }
 
         void OnDisable()
         {
             GameReviveEvent -= GameRevive;
+            GameOverEvent -= GameOver;
         }
 
         void Start()
@@ -86,6 +88,15 @@ namespace SpinJump
         void GameRevive()
         {
             CurrentBoard.ChangeToNormal();
+        }
+
+        //结束: 刷新最高分
+        void GameOver()
+        {
+            if (GameManager.Score > GameManager.Record)
+            {
+                GameManager.Record = GameManager.Score;
+            }
         }
 
         /// <summary>

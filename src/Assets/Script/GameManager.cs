@@ -46,6 +46,36 @@ namespace SpinJump
             }
         }
 
+        /// <summary>
+        /// 最高分
+        /// </summary>
+        public static int Record
+        {
+            get
+            {
+                return PlayerPrefs.GetInt("SpinJumpRecord", 0);
+            }
+            set
+            {
+                PlayerPrefs.SetInt("SpinJumpRecord", value);
+            }
+        }
+
+        /// <summary>
+        /// 选用的皮肤
+        /// </summary>
+        public static int CurrentSkin
+        {
+            get
+            {
+                return PlayerPrefs.GetInt("SpinJumpCurrentSkin", 0);
+            }
+            set
+            {
+                PlayerPrefs.SetInt("SpinJumpCurrentSkin", value);
+            }
+        }
+
         public void SetUp()
         {
             ADTimes = PlayerPrefs.GetInt("SpinJumpADTimes", 0);

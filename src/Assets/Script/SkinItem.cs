@@ -46,5 +46,24 @@ namespace SpinJump
             skinInfo.IsLock = PlayerPrefs.GetInt("SpinJumpskin" + skinInfo.Index) != 1;
             LockGO.SetActive(skinInfo.IsLock);
         }
+
+        /// <summary>
+        /// 点击皮肤: 未解锁时金币够就买下, 已解锁就选用
+        /// </summary>
+        public void ClickSkin()
+        {
+            if (!skinInfo.IsLock)
+            {
+                GameManager.CurrentSkin = skinInfo.Index;
+                return;
+            }
+            if (GameManager.Gold < skinInfo.Price)
+            {
+                return;
+            }
+            GameManager.Gold -= skinInfo.Price;
+            PlayerPrefs.SetInt("SpinJumpskin" + skinInfo.Index, 1);
+            UpdateSkin();
+        }
     }
 }

@@ -36,6 +36,12 @@ namespace SpinJump
             StartPos = transform.position;
         }
 
+        void Start()
+        {
+            //穿上选用的皮肤
+            GetComponent<MeshRenderer>().material.mainTexture = Resources.Load<Texture2D>("SpinJumpSkins/" + GameManager.CurrentSkin);
+        }
+
         void OnEnable()
         {
             GameCtrl.GameRestartEvent += GameRestart;
