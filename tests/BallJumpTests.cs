@@ -100,6 +100,33 @@ namespace Tests
             Assert.Contains("text \"" + Gc.currentFloor + "\"", Do("show " + Play + "/ScoreText"));
         }
 
+        // 悬挂的地板: 球站上去再跳走, 它就掉落
+        [Fact]
+        public void AHangingFloorFallsAwayOnceTheBallLeavesIt()
+        {
+            Start(true);
+            Func<Transform> auto = () => Gc.mapParent.Cast<Transform>().FirstOrDefault(m => m.name.StartsWith("MapAuto"));
+            Climb(() => auto() != null && BallPos.y > auto().position.y + 1.8f);
+            Assert.False(auto().GetChild(0).gameObject.activeSelf);
+        }
+
+        // 第十次启动送 16 号球: 第一次点击就弹出预览, 按 OK 继续, 结束后回到菜单
+        [Fact]
+        public void TheTenthStartGivesBall16()
+        {
+            PlayerPrefs.SetInt("JumprLoginNumBallJump", 9);
+            Start();
+            Do("tap");
+            Assert.Equal("Ball_16", Find(Play + "/SkinPreview/Skin").GetComponent<Image>().sprite.name);
+            Assert.Contains("New Ball released", Do("show " + Play + "/SkinPreview/Text"));
+            Assert.True(UIManager._instance.IsUnLock(1, 16));
+            Ok();
+            Assert.False(Gc.isPause);
+            Climb(() => Gc.isGameOver);
+            Do("wait 1.1");
+            Assert.NotNull(Find(Menu));
+        }
+
         [Fact]
         public void LeavingTheViewEndsTheRunSavesTheBestAndEverySecondAsksForAnAd()
         {

@@ -83,10 +83,12 @@ namespace Example
             }).transform;
             Transform both = map("MapBoth", MapCloneType.both, new[] { -4.2f, 4.2f }), none = map("MapNone", MapCloneType.none, new float[0]),
                 left = map("MapLeft", MapCloneType.left, new[] { -4.2f }), right = map("MapRight", MapCloneType.right, new[] { 4.2f }),
-                middle = map("MapMiddle", MapCloneType.middle, new[] { 0f }), add = map("MapAdd", MapCloneType.middle, null);
+                middle = map("MapMiddle", MapCloneType.middle, new[] { 0f }), add = map("MapAdd", MapCloneType.middle, null),
+                auto = map("MapAuto", MapCloneType.both, new[] { -4.2f, 4.2f });
+            auto.GetChild(0).name = "AutoFloor"; // 悬挂: 球站上去再离开, 它就掉落
             var kinds = new[] { both, none, left, right, middle };
             gc.maps = new Transform[40];
-            for (int i = 0; i < 40; i++) gc.maps[i] = i % 9 == 0 && i > 0 ? add : kinds[i % 5];
+            for (int i = 0; i < 40; i++) gc.maps[i] = i % 9 == 0 && i > 0 ? add : i % 9 == 5 ? auto : kinds[i % 5];
             gc.leftMaps = Array.ConvertAll(new int[9], _ => left);
             gc.rightMaps = Array.ConvertAll(new int[12], _ => right);
             gc.bothMaps = Array.ConvertAll(new int[6], _ => both);

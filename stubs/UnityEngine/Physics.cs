@@ -163,7 +163,8 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-        static readonly HashSet<(Behaviour, Behaviour)> contacts = new HashSet<(Behaviour, Behaviour)>();
+        // 接触和它开始时的种类 (true: 碰撞, false: 触发); 结束时发同一种的 Exit
+        static readonly Dictionary<(Behaviour, Behaviour), bool> contacts = new Dictionary<(Behaviour, Behaviour), bool>();
         internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); contacts.Clear(); }
 
         internal static IEnumerable<Collider> Colliders() =>
@@ -219,11 +220,11 @@ namespace UnityEngine
             for (int i = 0; i < cols2.Count; i++)
                 for (int j = i + 1; j < cols2.Count; j++)
                     Contact(cols2[i].c, cols2[j].c, cols2[i].body, cols2[j].body, now, true);
-            foreach (var gone in contacts.Where(p => !now.Contains(p)).ToList())
+            foreach (var gone in contacts.Where(p => !now.Contains(p.Key)).ToList())
             {
-                contacts.Remove(gone);
-                if (!gone.Item1 || !gone.Item2) continue;
-                Send(gone.Item1, gone.Item2, "Exit", !Trigger(gone.Item1, gone.Item2));
+                contacts.Remove(gone.Key);
+                if (!gone.Key.Item1 || !gone.Key.Item2) continue;
+                Send(gone.Key.Item1, gone.Key.Item2, "Exit", gone.Value);
             }
         }
 
@@ -256,7 +257,7 @@ namespace UnityEngine
             }
             var key = (a, b);
             now.Add(key);
-            Send(a, b, contacts.Add(key) ? "Enter" : "Stay", !trigger);
+            Send(a, b, contacts.TryAdd(key, !trigger) ? "Enter" : "Stay", !trigger);
         }
 
         static void Send(Behaviour a, Behaviour b, string phase, bool collision)

@@ -46,6 +46,8 @@ namespace BallJump
 		#region 生命周期
 
 		void Awake() {
+			skinImage = skinPreviewObj.transform.GetChild (2).GetComponent<Image> ();
+			skinMaskMapColor = skinPreviewObj.transform.GetChild (1).GetComponent<Image> ();
 			//启动次数
 			//从PlayerPrefs取值
 			if (PlayerPrefs.HasKey ("JumprLoginNumBallJump")) {
@@ -64,8 +66,6 @@ namespace BallJump
 			scoreText = transform.Find ("ScoreText").GetComponent<Text> ();
 			previewButton = transform.Find ("SkinPreview/OK").GetComponent<Button> ();
 			previewButton.onClick.AddListener (PreviewClick);
-			skinImage = skinPreviewObj.transform.GetChild (2).GetComponent<Image> ();
-			skinMaskMapColor = skinPreviewObj.transform.GetChild (1).GetComponent<Image> ();
 		}
 
 
