@@ -42,9 +42,13 @@ namespace Example
                 case "key": Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Engine.Step(); return "";
                 case "type":
                 {
-                    var field = Find(words[1])?.GetComponent<InputField>();
-                    if (field == null) return "no InputField at " + words[1];
+                    var go = Find(words[1]);
                     string text = rest.Substring(words[1].Length).TrimStart();
+                    // 滑动条: 拖到 0 到 1 之间的这个值
+                    var bar = go?.GetComponent<tk2dUIScrollbar>();
+                    if (bar != null) { bar.Value = Mathf.Clamp01(F(text)); Engine.Step(); return ""; }
+                    var field = go?.GetComponent<InputField>();
+                    if (field == null) return "no InputField or tk2dUIScrollbar at " + words[1];
                     if (field.characterLimit > 0 && text.Length > field.characterLimit) text = text.Substring(0, field.characterLimit);
                     field.text = text;
                     field.onEndEdit.Invoke(text);
@@ -128,6 +132,7 @@ namespace Example
                         parts.Add("sprite " + (tk.CurrentSpriteName ?? "-")); AddColor(parts, tk.color);
                         if (go.GetComponent<Renderer>() is Renderer r && !r.enabled) parts.Add("not drawn");
                         break;
+                    case tk2dUIScrollbar bar: parts.Add("value " + bar.Value.ToString("0.##", CultureInfo.InvariantCulture)); break;
                     case CanvasGroup group: parts.Add("alpha " + group.alpha.ToString("0.##", CultureInfo.InvariantCulture)); break;
                     case Toggle toggle: parts.Add(toggle.isOn ? "on" : "off"); if (!toggle.IsInteractable()) parts.Add("locked"); break;
                     case Button button: parts.Add(button.IsInteractable() ? "button" : "button (disabled)"); break;

@@ -210,9 +210,23 @@ namespace Tests
             string shown = GameObject.Find("UI/Time/TimeText").GetComponent<TextMesh>().text;
             Assert.Equal(": " + (button == "EndlessBtn" ? TimeCtrl.instance.distance.ToString("0.00") : TimeCtrl.instance.time.ToString("0.000")), shown);
             if (button == "Level_1") Assert.True(TimeCtrl.instance.time > 2.4f);
-            HeroCtrl.instance.bar.Value = 0.8f;
-            Engine.Step();
-            Assert.Equal(0.8f, PlayerPrefs.GetFloat("lingmin"));
+        }
+
+        // 灵敏度滑动条: 同样的声音, 调低站着不动, 调高就走; 存下来, 下一关还是它
+        [Fact]
+        public void TheSensitivityBarMakesTheSameVoiceStandOrWalkAndIsKept()
+        {
+            Play();
+            Do("mic 0.06");
+            Do("type UI/Sensitivity 0");
+            Run(1);
+            Assert.Equal(0, Pos.x, 2);
+            Do("type UI/Sensitivity 1");
+            Run(1);
+            Assert.True(Pos.x > 0.1f);
+            Assert.Equal(1f, PlayerPrefs.GetFloat("lingmin"));
+            Play();
+            Assert.Equal(1f, HeroCtrl.instance.bar.Value);
         }
 
         [Theory]
