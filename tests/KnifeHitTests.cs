@@ -209,5 +209,18 @@ namespace Tests
             Do("click Canvas/Setting/BtnSound");
             Assert.Equal(1, AudioListener.volume);
         }
+
+        [Fact]
+        public void MusicOffSilencesTheBackgroundMusic()
+        {
+            Load("KnifeHitGameScene");
+            SoundManager.PlayBGM();
+            var bgm = SoundManager.Instance.GetComponents<AudioSource>().Single(a => a.loop);
+            Assert.Equal(0.8f, bgm.volume, 3);
+            AudioManager.MusicSwitch = false;
+            Assert.Equal(0, bgm.volume);
+            AudioManager.MusicSwitch = true;
+            Assert.Equal(0.8f, bgm.volume, 3);
+        }
     }
 }

@@ -92,7 +92,7 @@ namespace KnifeHit
         {
             if (BGMAS != null)
             {
-                if (SoundState && SoundValue > 0)
+                if (MusicState && SoundState && SoundValue > 0)
                     BGMAS.volume = SoundValue / 10f * 0.8f;
                 else
                     BGMAS.volume = 0;
