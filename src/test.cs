@@ -18,12 +18,12 @@ public class text : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             num++;
-            float y = transform.position.y;
-
-            y = Mathf.Lerp(y, num * 1.2f, 0.1f);
-
-            transform.position=new Vector3(transform.position.x, y,transform.position.z);
         }
+        float y = transform.position.y;
+
+        y = Mathf.Lerp(y, num * 1.2f, 0.1f);
+
+        transform.position=new Vector3(transform.position.x, y,transform.position.z);
     }
 
     private void OnCollisionEnter2D(Collision2D collision)

@@ -114,7 +114,7 @@ namespace Tests
 
         [Theory]
         [InlineData(new[] { 2 }, 2, false, true)]
-        [InlineData(new[] { 3, 2 }, 3, true, false)]
+        [InlineData(new[] { 3, 2 }, 3, false, false)]
         [InlineData(new[] { 1 }, 1, true, true)]
         public void SetUnlockOnlyRaisesTheUnlockedLevel(int[] calls, int unlockNum, bool lock2, bool lock3)
         {
@@ -390,6 +390,17 @@ namespace Tests
             Assert.InRange(hi[0], 11.95f, 12.05f);
             Assert.InRange(lo[1], 22.95f, 23.05f);
             Assert.InRange(hi[1], 24.95f, 25.05f);
+        }
+
+        [Fact]
+        public void AMonsterSetToMoveDownGoesDown()
+        {
+            Play();
+            var monster = new GameObject("Monster").AddComponent<MonsterMoveBase>();
+            monster.transform.position = new Vector3(3, 2, 0);
+            monster.moveDirction = MoveDirection.down;
+            Do("wait 1");
+            Assert.Equal(1, monster.transform.position.y, 1);
         }
     }
 }

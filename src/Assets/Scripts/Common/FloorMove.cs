@@ -33,7 +33,7 @@ public class FloorMove : MonoBehaviour
     protected void Start()  
     {  
         hero = HeroCtrl.instance.transform;  
-        hero = transform;
+        if (hero == null) hero = transform;
         initPos = transform.position;
         moveSpeed = Mathf.Abs(moveSpeed);
 

@@ -123,6 +123,7 @@ public class GamePanelMgr : MonoBehaviour
 
         TJAds.RemoveBanner(new TJAds.Param());
         TJAds.ShowBanner(new TJAds.Param() { place = TJAds.Place.OTHERS });
+        isShowBanner = true;
 
     }
     void OnDisable()
@@ -405,7 +406,7 @@ public class GamePanelMgr : MonoBehaviour
 
                 TJAds.ShowReward(p);
             }
-            else if (watchAdsTimes >= 1 && watchAdsTimes <= GlobalData.watchADSTimes + GlobalData.health)
+            else if (watchAdsTimes >= 1 && watchAdsTimes < GlobalData.watchADSTimes + GlobalData.health)
             {
                 WatchADOver();
             }

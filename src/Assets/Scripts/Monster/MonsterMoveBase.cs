@@ -75,11 +75,11 @@ public class MonsterMoveBase : MonoBehaviour
         initPos = transform.position;
         moveSpeed = Mathf.Abs(moveSpeed);
         moveSpeedY = Mathf.Abs(moveSpeedY);
-        if (moveDirction == MoveDirection.leftRight || moveDirction == MoveDirection.left || moveDirction == MoveDirection.down || moveDirction == MoveDirection.leftDown || moveDirction == MoveDirection.leftUp) {
+        if (moveDirction == MoveDirection.leftRight || moveDirction == MoveDirection.left || moveDirction == MoveDirection.leftDown || moveDirction == MoveDirection.leftUp) {
             moveSpeed = -Mathf.Abs(moveSpeed);
         }
 
-        if (moveDirction == MoveDirection.leftDown || moveDirction == MoveDirection.rightDown || moveDirction == MoveDirection.leftUp_RightDown) {
+        if (moveDirction == MoveDirection.down || moveDirction == MoveDirection.leftDown || moveDirction == MoveDirection.rightDown || moveDirction == MoveDirection.leftUp_RightDown) {
             moveSpeedY = -Mathf.Abs(moveSpeedY);
         }
     }
@@ -113,7 +113,7 @@ public class MonsterMoveBase : MonoBehaviour
 
 
         if (!isLimit) {
-            if (Vector3.Distance(transform.position, initPos) >= moveDictanceLimit) {
+            if ((moveDirction == MoveDirection.leftDown_RightUp || moveDirction == MoveDirection.leftUp_RightDown ? Mathf.Abs(transform.position.x - initPos.x) : Vector3.Distance(transform.position, initPos)) >= moveDictanceLimit) {
 
                 if (Vector3.Distance(transform.position, initPos) > moveDictanceLimit) {
                     transform.position = Vector3.Normalize(transform.position - initPos) * moveDictanceLimit + initPos;

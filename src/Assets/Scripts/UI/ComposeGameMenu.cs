@@ -35,7 +35,7 @@ public class ComposeGameMenu : MonoBehaviour
 
     void ShowMaskPanel()
     {
-        MaskPanel.SetActive(false);
+        MaskPanel.SetActive(true);
     }
 
     void HideMaskPanel()

@@ -243,25 +243,25 @@ public class UISceneMgr : MonoBehaviour {
 	public static void SetUnlock(int num)
 	{
 		GlobalData.unLockNum = PlayerPrefs.GetInt("UnLockNum", 1);
-		if (num > GlobalData.unLockNum)
+		if (PlayerPrefs.GetInt("UnLockNum" + num.ToString()) < 1)
 		{
 			if (num == 1)
 			{
 				PlayerPrefs.SetInt("UnLockNum" + num.ToString(), 1);
 				GlobalData.unLockNum1 = 1;
-				PlayerPrefs.SetInt("UnLockNum", num);
+				PlayerPrefs.SetInt("UnLockNum", Mathf.Max(num, GlobalData.unLockNum));
 			}
 			if (num == 2)
 			{
 				PlayerPrefs.SetInt("UnLockNum" + num.ToString(), 1);
 				GlobalData.unLockNum2 = 1;
-				PlayerPrefs.SetInt("UnLockNum", num);
+				PlayerPrefs.SetInt("UnLockNum", Mathf.Max(num, GlobalData.unLockNum));
 			}
 			if (num == 3)
 			{
 				PlayerPrefs.SetInt("UnLockNum" + num.ToString(), 1);
 				GlobalData.unLockNum3 = 1;
-				PlayerPrefs.SetInt("UnLockNum", num);
+				PlayerPrefs.SetInt("UnLockNum", Mathf.Max(num, GlobalData.unLockNum));
 			}
 		}
 		if (instance != null)
