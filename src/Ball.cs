@@ -280,6 +280,8 @@ namespace BallJump
             ballRigidbody.velocity = Vector2.zero;
             ballRigidbody.gravityScale = 0;
 
+            MapInfo mapInfo = effectObj.GetComponentInParent<MapInfo>();
+
             effectObj.SetActive(false);
 
             ballCollider.enabled = false;
@@ -300,13 +302,13 @@ namespace BallJump
 
                     ballFloor += 20;
 
-                    gameControl.ChangeFloor(20, effectObj.GetComponentInParent<MapInfo>().cameraPath);
+                    gameControl.ChangeFloor(20, mapInfo.cameraPath);
 
                     gameControl.CreateAddSpeedFloorEnd();
 
                     gameControl.GetScore();
 
-                    transform.DOMove(effectObj.GetComponentInParent<MapInfo>().ballPath[18], 2f).OnComplete(
+                    transform.DOMove(mapInfo.ballPath[18], 2f).OnComplete(
                         () =>
                         {
                             

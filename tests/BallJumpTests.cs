@@ -224,5 +224,15 @@ namespace Tests
             Assert.True(UIManager._instance.IsUnLock(1, 12));
             Assert.False(UIManager._instance.IsUnLock(1, 13));
         }
+
+        // 每帧按一次空格, 包括没有物理步的那一帧: 每次都跳
+        [Fact]
+        public void TheTestBallJumpsOnceForEveryPressOfSpace()
+        {
+            var ball = new GameObject("Ball", typeof(Rigidbody2D), typeof(BoxCollider2D)).AddComponent<BallJump.Test>();
+            Engine.Step();
+            for (int i = 0; i < 6; i++) Do("key Space");
+            Assert.Equal(7, ball.jumpNum);
+        }
     }
 }

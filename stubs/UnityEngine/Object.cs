@@ -145,6 +145,8 @@ namespace UnityEngine
         }
         public T GetComponentInParent<T>()
         {
+            // 和 Unity 一样: 未激活的物体上找不到
+            if (!activeInHierarchy) return default(T);
             for (var t = transform; t != null; t = t.parentTransform)
             {
                 var c = t.gameObject.GetComponent<T>();

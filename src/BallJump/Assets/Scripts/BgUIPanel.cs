@@ -41,6 +41,7 @@ namespace BallJump
         {
             gameControl.InitPlayerPos();
             gameObject.SetActive(true);
+            timer = 0;
             isStart = true;
         }
 

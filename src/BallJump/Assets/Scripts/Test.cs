@@ -42,6 +42,12 @@ namespace BallJump
                     rig.velocity -= Vector2.up * 0.07f;
                 }
             }
+            horizontal = Input.GetAxis("Horizontal");
+            move = horizontal * moveSpeed;
+            rig.velocity = new Vector2(move,rig.velocity.y);
+        }
+        void Update()
+        {
             if (Input.GetKeyDown(KeyCode.Space))
             {
                 GetComponent<Collider2D>().enabled = false;
@@ -53,13 +59,6 @@ namespace BallJump
                 currentY = jumpNum * 2.4f;
                 print(currentY);
             }
-            horizontal = Input.GetAxis("Horizontal");
-            move = horizontal * moveSpeed;
-            rig.velocity = new Vector2(move,rig.velocity.y);
-        }
-        void Update()
-        {
-
         }
 
         private void OnCollisionEnter2D(Collision2D collision)

@@ -177,7 +177,7 @@ namespace BallJump
 			} else {
 				audioBtn.GetComponent<Image> ().sprite = audioCustomSprite;
 				for (int i = 0; i < allAudios.Length; i++) {
-					allAudios [i].mute = false;
+					allAudios [i].mute = allAudios [i] == gameAudio && isMusicMute;
 				}
 			}
 		}
