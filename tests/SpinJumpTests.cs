@@ -207,6 +207,22 @@ namespace Tests
             Assert.Equal(20, GameManager.Score);
         }
 
+        [Fact]
+        public void ReviveWithNoAdLeavesTimeRunningAndRestartComes()
+        {
+            GameAddSet.adsState = AdsState.All;
+            Load("SpinJumGameScene");
+            GameManager.Score = 20;
+            Do("wait 1");
+            Turn(ToDanger);
+            Do("wait 0.6");
+            Do("click Canvas/BlackMask/Revive/Watch");
+            Assert.Equal(1, Time.timeScale);
+            Do("wait 1.5");
+            Assert.Equal(Vector3.one, Find("Canvas/BlackMask/Restart").transform.localScale);
+            Assert.False(Sphere.Bo_alive);
+        }
+
         // 分数过 50 后, 新楼层有 Lerp(10, 50, (分数-50)/200)% 的机会把随机一块危险块抬高
         [Theory]
         [InlineData(50, false)]

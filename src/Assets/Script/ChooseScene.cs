@@ -110,7 +110,7 @@ namespace SpinJump
                     break;
                 case AdsState.All:
                 case AdsState.Ads:
-                    if (GameManager.ADTimes > 10)
+                    if (GameManager.ADTimes >= 10)
                     {
                         watchAdsGO.SetActive(false);
                     }
@@ -166,7 +166,7 @@ namespace SpinJump
 
         public void WatchAds()
         {
-            if (GameManager.ADTimes > 10)
+            if (GameManager.ADTimes >= 10)
             {
                 return;
             }

@@ -165,10 +165,12 @@ namespace SpinJump
                     });
                     par.cbi.Add(VELMENEX.DevKit.EventType.不发奖励, () =>
                     {
+                        Time.timeScale = 1;
                         StartCoroutine(ShowNoAd());
                     });
                     par.cbi.Add(VELMENEX.DevKit.EventType.没有广告, () =>
                     {
+                        Time.timeScale = 1;
                         StartCoroutine(ShowNoAd());
                     });
                     //展示广告
