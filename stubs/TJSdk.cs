@@ -1,4 +1,4 @@
-// Stand-in for the TJ ad, billing and app SDK (TJAds, TJIap, TJApp, TJCfg, TJSDKBase, TJ.DevKit, VELMENEX.DevKit, TJ.DM, TomatoJoy.TJAndroid), not rebuilt: no ad is ever available and nothing is ever paid, unless a test sets TJAds.testGrant or TJIap.testPaid.
+// Stand-in for the TJ ad, billing and app SDK (TJAds, TJIap, TJApp, TJCfg, TJSDKBase, TJ.DevKit, TJ.DM, TomatoJoy.TJAndroid), not rebuilt: no ad is ever available and nothing is ever paid, unless a test sets TJAds.testGrant or TJIap.testPaid.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,11 +9,6 @@ public class TJCallbacks
     readonly Dictionary<string, Delegate> callbacks = new Dictionary<string, Delegate>();
 
     public void Add(TJ.DevKit.EventType type, Action callback)
-    {
-        Keep(type.ToString(), callback);
-    }
-
-    public void Add(VELMENEX.DevKit.EventType type, Action callback)
     {
         Keep(type.ToString(), callback);
     }
@@ -151,16 +146,6 @@ public class TJSDKBase
 }
 
 namespace TJ.DevKit
-{
-    public enum EventType { 发放奖励, 不发奖励, 没有广告, 曝光, 关闭, 结束 }
-
-    public static class TJDK
-    {
-        public static GameObject GO;
-    }
-}
-
-namespace VELMENEX.DevKit
 {
     public enum EventType { 发放奖励, 不发奖励, 没有广告, 曝光, 关闭, 结束 }
 

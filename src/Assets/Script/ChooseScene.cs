@@ -3,7 +3,7 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using VELMENEX.DevKit;
+using TJ.DevKit;
 
 namespace SpinJump
 {
@@ -171,7 +171,7 @@ namespace SpinJump
                 return;
             }
             TJAds.Param param = new TJAds.Param();
-            param.cbi.Add(VELMENEX.DevKit.EventType.发放奖励, () =>
+            param.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
             {
                 GameManager.ADTimes++;
                 GameManager.Gold += 10;
@@ -181,11 +181,11 @@ namespace SpinJump
                 }
                 PlayerPrefs.SetInt("SpinJumpADTimes", GameManager.ADTimes);
             });
-            param.cbi.Add(VELMENEX.DevKit.EventType.不发奖励, () =>
+            param.cbi.Add(TJ.DevKit.EventType.不发奖励, () =>
             {
                 StartCoroutine(ShowNoAd());
             });
-            param.cbi.Add(VELMENEX.DevKit.EventType.没有广告, () =>
+            param.cbi.Add(TJ.DevKit.EventType.没有广告, () =>
             {
                 StartCoroutine(ShowNoAd());
             });

@@ -4,7 +4,7 @@ using System.Collections;
 using DG.Tweening;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using VELMENEX.DevKit;
+using TJ.DevKit;
 namespace SpinJump
 {
     /// <summary>
@@ -154,7 +154,7 @@ namespace SpinJump
                 case AdsState.All:
                 case AdsState.Ads:
                     TJAds.Param par = new TJAds.Param();
-                    par.cbi.Add(VELMENEX.DevKit.EventType.发放奖励, () =>
+                    par.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
                     {
                         Time.timeScale = 1;
                         GameCtrl.Bo_revive = false;
@@ -163,12 +163,12 @@ namespace SpinJump
                         BlackMask.SetActive(false);
                         GameCtrl.GameReviveEvent();
                     });
-                    par.cbi.Add(VELMENEX.DevKit.EventType.不发奖励, () =>
+                    par.cbi.Add(TJ.DevKit.EventType.不发奖励, () =>
                     {
                         Time.timeScale = 1;
                         StartCoroutine(ShowNoAd());
                     });
-                    par.cbi.Add(VELMENEX.DevKit.EventType.没有广告, () =>
+                    par.cbi.Add(TJ.DevKit.EventType.没有广告, () =>
                     {
                         Time.timeScale = 1;
                         StartCoroutine(ShowNoAd());
