@@ -7,11 +7,11 @@ public class PhysicKey : MonoBehaviour
 	{
         if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
         {
-            TJAds.Param __param = new TJAds.Param();
-            __param.cbi.Add(TJ.DevKit.EventType.关闭, () => { TJApp.Quit(); });
-            __param.cbi.Add(TJ.DevKit.EventType.没有广告, () => { TJApp.Quit(); });
+            TJAds.Param param = new TJAds.Param();
+            param.cbi.Add(TJ.DevKit.EventType.关闭, () => { TJApp.Quit(); });
+            param.cbi.Add(TJ.DevKit.EventType.没有广告, () => { TJApp.Quit(); });
 
-            TJAds.ShowNormal(__param);
+            TJAds.ShowNormal(param);
         }
 	}
 }

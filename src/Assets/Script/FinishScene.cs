@@ -136,19 +136,19 @@ namespace KnifeHit
         {
             Debug.Log("---复活---");
 
-            TJAds.Param __param = new TJAds.Param();
-            __param.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
+            TJAds.Param param = new TJAds.Param();
+            param.cbi.Add(TJ.DevKit.EventType.发放奖励, () =>
             {
                 StopAllCoroutines();
                 SceneManager.instance.CloseScene(SceneManager.SceneName.Finish);
                 GameCtrl.instance.Resurrect();
             });
-            __param.cbi.Add(TJ.DevKit.EventType.不发奖励, () =>
+            param.cbi.Add(TJ.DevKit.EventType.不发奖励, () =>
             {
                 TJSDKBase.Instance.ShowToast("暂无广告，请稍后尝试");
             });
-            __param.extraAd = false;
-            TJAds.ShowReward(__param);
+            param.extraAd = false;
+            TJAds.ShowReward(param);
         }
 
         public void NoResurrect()

@@ -164,7 +164,7 @@ public class UISceneMgr : MonoBehaviour {
 	
 	void Localization()
 	{
-		language = language = ZHLocalization.GetLanguageAB(Application.systemLanguage);;
+		language = ZHLocalization.GetLanguageAB(Application.systemLanguage);
 		if (language == "CN")
 		{
 			if(TJApp.channel == "huawei")

@@ -500,8 +500,7 @@ namespace BallJump
         /// </summary>
         public void GetScore()
         {
-            var panel = UIMng.GetPanel(UIType.PlayUI);
-            var playPanel = panel != null ? (PlayUIPanel)panel : null;
+            var playPanel = (PlayUIPanel)UIMng.GetPanel(UIType.PlayUI);
             if (playPanel != null)
             {
                 playPanel.GetScore(currentFloor);
