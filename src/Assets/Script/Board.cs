@@ -14,8 +14,8 @@ namespace SpinJump
             //加裂口
             if (GameManager.Score > 50)
             {
-                float __BreakProb = Mathf.Lerp(10, 50, (GameManager.Score - 50) / 200f);
-                if (Random.Range(0, 100) < __BreakProb)
+                float breakProb = Mathf.Lerp(10, 50, (GameManager.Score - 50) / 200f);
+                if (Random.Range(0, 100) < breakProb)
                 {
                     Transform OneTran = TranArray[Random.Range(0, TranArray.Length)];
                     if (OneTran.CompareTag("Danger"))
@@ -59,10 +59,10 @@ namespace SpinJump
 
                 if (onetran != transform)
                 {
-                    Rigidbody __rb = onetran.gameObject.AddComponent<Rigidbody>();
-                    float __angle = (onetran.eulerAngles.y + AngleOffset(onetran.gameObject.name)) * Mathf.Deg2Rad;
-                    __rb.AddForce(new Vector3(Mathf.Cos(-__angle) * 12, -5, Mathf.Sin(-__angle) * 12), ForceMode.Impulse);
-                    __rb.angularVelocity = new Vector3(Random.Range(-1.0f, 1), Random.Range(-1f, 1), Random.Range(-1f, 1));
+                    Rigidbody rb = onetran.gameObject.AddComponent<Rigidbody>();
+                    float angle = (onetran.eulerAngles.y + AngleOffset(onetran.gameObject.name)) * Mathf.Deg2Rad;
+                    rb.AddForce(new Vector3(Mathf.Cos(-angle) * 12, -5, Mathf.Sin(-angle) * 12), ForceMode.Impulse);
+                    rb.angularVelocity = new Vector3(Random.Range(-1.0f, 1), Random.Range(-1f, 1), Random.Range(-1f, 1));
                 }
             }
 
@@ -79,8 +79,8 @@ namespace SpinJump
         //角度偏移量
         float AngleOffset(string _name)
         {
-            int __f = int.Parse(_name.Remove(2));
-            switch (__f)
+            int pieceId = int.Parse(_name.Remove(2));
+            switch (pieceId)
             {
                 case 10:
                     return -160;
@@ -114,10 +114,10 @@ namespace SpinJump
 
                 if (onetran != transform)
                 {
-                    Rigidbody __rb = onetran.gameObject.AddComponent<Rigidbody>();
-                    float __angle = (onetran.eulerAngles.y + AngleOffset(onetran.gameObject.name)) * Mathf.Deg2Rad;
-                    __rb.AddForce(new Vector3(Mathf.Cos(-__angle) * 12, -5, Mathf.Sin(-__angle) * 12), ForceMode.Impulse);
-                    __rb.angularVelocity = new Vector3(Random.Range(-1.0f, 1), Random.Range(-1f, 1), Random.Range(-1f, 1));
+                    Rigidbody rb = onetran.gameObject.AddComponent<Rigidbody>();
+                    float angle = (onetran.eulerAngles.y + AngleOffset(onetran.gameObject.name)) * Mathf.Deg2Rad;
+                    rb.AddForce(new Vector3(Mathf.Cos(-angle) * 12, -5, Mathf.Sin(-angle) * 12), ForceMode.Impulse);
+                    rb.angularVelocity = new Vector3(Random.Range(-1.0f, 1), Random.Range(-1f, 1), Random.Range(-1f, 1));
                 }
             }
 

@@ -105,9 +105,9 @@ namespace SpinJump
         public void CreatBoard()
         {
             FloorCount++;
-            GameObject __go = Instantiate(BoardPrefab, Cylinder);
-            DateSetting.SetLocalPositionY(__go.transform, FirstBoardY - (FloorCount - 1) * BoardSpace);
-            BoardList.Add(__go.GetComponent<Board>());
+            GameObject go = Instantiate(BoardPrefab, Cylinder);
+            DateSetting.SetLocalPositionY(go.transform, FirstBoardY - (FloorCount - 1) * BoardSpace);
+            BoardList.Add(go.GetComponent<Board>());
         }
 
         /// <summary>

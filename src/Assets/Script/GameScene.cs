@@ -82,16 +82,16 @@ namespace SpinJump
                 float OffsetX = UICamera.ScreenToWorldPoint(Input.mousePosition).x - StartX;
                 //获得两个方向的角度，使其处于同一个范围，然后相减，这样就可以知道差了多少角度了。
 
-                float StartAngle2 = GameCtrl.instance.Cylinder.eulerAngles.y;
+                float CylinderAngle = GameCtrl.instance.Cylinder.eulerAngles.y;
                 float NowAngle = StartAngleY - OffsetX * 68;
 
-                StartAngle2 %= 360;
-                StartAngle2 += StartAngle2 < 0 ? 360 : 0;
+                CylinderAngle %= 360;
+                CylinderAngle += CylinderAngle < 0 ? 360 : 0;
 
                 NowAngle %= 360;
                 NowAngle += NowAngle < 0 ? 360 : 0;
 
-                AngleSpeed = NowAngle - StartAngle2;
+                AngleSpeed = NowAngle - CylinderAngle;
                 AngleSpeed %= 360;
                 AngleSpeed -= AngleSpeed > 180 ? 360 : 0;
 

@@ -156,9 +156,9 @@ namespace KnifeHit
             if (GameManager.Gold < 300)
             {
                 //toast 钱不够
-                var __obj = Instantiate(TomatoTip, TomatoTip.transform.position, Quaternion.identity, TomatoTip.transform.parent);
-                __obj.SetActive(true);
-                Destroy(__obj, 1f);
+                var tip = Instantiate(TomatoTip, TomatoTip.transform.position, Quaternion.identity, TomatoTip.transform.parent);
+                tip.SetActive(true);
+                Destroy(tip, 1f);
             }
             else
             {

@@ -32,10 +32,10 @@ namespace KnifeHit
         public void Drop()
         {
             transform.parent = null;
-            var __rb = gameObject.AddComponent<Rigidbody2D>();
-            __rb.gravityScale = 5;
-            __rb.velocity = new Vector2(Random.Range(-4f, 4f), Random.Range(10f, 15f));
-            __rb.angularVelocity = 720f;
+            var rb = gameObject.AddComponent<Rigidbody2D>();
+            rb.gravityScale = 5;
+            rb.velocity = new Vector2(Random.Range(-4f, 4f), Random.Range(10f, 15f));
+            rb.angularVelocity = 720f;
 
             Destroy(gameObject, 1.5f);
         }

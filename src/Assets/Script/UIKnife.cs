@@ -19,8 +19,8 @@ namespace KnifeHit
         // Update is called once per frame
         void Update()
         {
-            float __ScaleVaule = Mathf.Pow(4, transform.position.x * (transform.position.x < 0 ? 1 : -1));
-            KnifeImg.transform.localScale = Vector3.one * (0.5f + __ScaleVaule);
+            float scaleValue = Mathf.Pow(4, transform.position.x * (transform.position.x < 0 ? 1 : -1));
+            KnifeImg.transform.localScale = Vector3.one * (0.5f + scaleValue);
         }
     }
 

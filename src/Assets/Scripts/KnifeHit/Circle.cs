@@ -32,41 +32,41 @@ namespace KnifeHit
 
         public void CheckHitTomato()
         {
-            foreach (Tomato img in TomatoList)
+            foreach (Tomato tomato in TomatoList)
             {
-                if (!img.gameObject.activeSelf)
+                if (!tomato.gameObject.activeSelf)
                     continue;
 
-                int angle = (int)img.transform.localEulerAngles.z;
-                int angle1 = (int)-transform.localEulerAngles.z;
+                int angle = (int)tomato.transform.localEulerAngles.z;
+                int circleAngle = (int)-transform.localEulerAngles.z;
                 if (angle < 0)
                     angle += 360;
-                if (angle1 < 0)
-                    angle1 += 360;
-                int num = Mathf.Abs(angle1 - angle);
-                if (num > 180)
-                    num = 360 - num;
-                if (num < 15)
+                if (circleAngle < 0)
+                    circleAngle += 360;
+                int diff = Mathf.Abs(circleAngle - angle);
+                if (diff > 180)
+                    diff = 360 - diff;
+                if (diff < 15)
                 {
-                    img.Explode();
+                    tomato.Explode();
                 }
             }
         }
 
         public bool CheckHitPos(int _limit = 10)
         {
-            foreach (Knife tf in KnifeList)
+            foreach (Knife knife in KnifeList)
             {
-                int angle = (int)tf.transform.localEulerAngles.z;
-                int angle1 = (int)-transform.localEulerAngles.z;
+                int angle = (int)knife.transform.localEulerAngles.z;
+                int circleAngle = (int)-transform.localEulerAngles.z;
                 if (angle < 0)
                     angle += 360;
-                if (angle1 < 0)
-                    angle1 += 360;
-                int num = Mathf.Abs(angle1 - angle);
-                if (num > 180)
-                    num = 360 - num;
-                if (num <= _limit)
+                if (circleAngle < 0)
+                    circleAngle += 360;
+                int diff = Mathf.Abs(circleAngle - angle);
+                if (diff > 180)
+                    diff = 360 - diff;
+                if (diff <= _limit)
                 {
                     return false;
                 }
@@ -79,18 +79,18 @@ namespace KnifeHit
         {
             if (!CheckHitPos(15))
                 return false;
-            foreach (Tomato tf in TomatoList)
+            foreach (Tomato tomato in TomatoList)
             {
-                int angle = (int)tf.transform.localEulerAngles.z;
-                int angle1 = (int)-transform.localEulerAngles.z;
+                int angle = (int)tomato.transform.localEulerAngles.z;
+                int circleAngle = (int)-transform.localEulerAngles.z;
                 if (angle < 0)
                     angle += 360;
-                if (angle1 < 0)
-                    angle1 += 360;
-                int num = Mathf.Abs(angle1 - angle);
-                if (num > 180)
-                    num = 360 - num;
-                if (num <= 20)
+                if (circleAngle < 0)
+                    circleAngle += 360;
+                int diff = Mathf.Abs(circleAngle - angle);
+                if (diff > 180)
+                    diff = 360 - diff;
+                if (diff <= 20)
                 {
                     return false;
                 }
@@ -103,15 +103,15 @@ namespace KnifeHit
         {
             CircleImg.enabled = false;
             AudioManager.PlaySound(GameCtrl.Bo_Boss ? 2 : 1);
-            foreach (Knife tf in KnifeList)
+            foreach (Knife knife in KnifeList)
             {
-                tf.LvSuccess();
+                knife.LvSuccess();
             }
-            foreach (Tomato tf in TomatoList)
+            foreach (Tomato tomato in TomatoList)
             {
-                if (!tf.gameObject.activeSelf)
+                if (!tomato.gameObject.activeSelf)
                     continue;
-                tf.Drop();
+                tomato.Drop();
             }
         }
     }

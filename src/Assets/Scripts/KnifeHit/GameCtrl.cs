@@ -105,9 +105,9 @@ namespace KnifeHit
             {
                 if (FindPlace())
                 {
-                    var __tomato = PrefabManager.New("Tomato").GetComponent<Tomato>();
-                    PutOnCircle(__tomato.transform);
-                    CurrentCircle.TomatoList.Add(__tomato);
+                    var tomato = PrefabManager.New("Tomato").GetComponent<Tomato>();
+                    PutOnCircle(tomato.transform);
+                    CurrentCircle.TomatoList.Add(tomato);
                 }
             }
             //已插的飞刀
@@ -155,10 +155,10 @@ namespace KnifeHit
         //当前使用的飞刀
         Knife NewKnife()
         {
-            var __knife = PrefabManager.New("Knife").GetComponent<Knife>();
-            __knife.transform.SetParent(transform, false);
-            __knife.GetComponent<SpriteRenderer>().sprite = SpriteManager.Load("Knife/" + GameManager.KnifeID + ".png");
-            return __knife;
+            var knife = PrefabManager.New("Knife").GetComponent<Knife>();
+            knife.transform.SetParent(transform, false);
+            knife.GetComponent<SpriteRenderer>().sprite = SpriteManager.Load("Knife/" + GameManager.KnifeID + ".png");
+            return knife;
         }
 
         /// <summary>
@@ -206,11 +206,11 @@ namespace KnifeHit
             {
                 return;
             }
-            var __cam = Camera.main.transform;
-            __cam.DOKill(true);
-            var __pos = __cam.position;
-            __cam.position = __pos + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
-            __cam.DOMove(__pos, 0.1f);
+            var cam = Camera.main.transform;
+            cam.DOKill(true);
+            var pos = cam.position;
+            cam.position = pos + new Vector3(Random.Range(-0.1f, 0.1f), Random.Range(-0.1f, 0.1f), 0);
+            cam.DOMove(pos, 0.1f);
         }
 
         IEnumerator IE_LvSuccess()

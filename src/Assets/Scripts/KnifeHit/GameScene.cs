@@ -22,8 +22,8 @@ namespace KnifeHit
         {
             instance = this;
 
-            var __Transforms = UIKnifeGroup.GetComponentsInChildren<Transform>();
-            UIKnifeImg = __Transforms[1].GetComponent<Image>();
+            var transforms = UIKnifeGroup.GetComponentsInChildren<Transform>();
+            UIKnifeImg = transforms[1].GetComponent<Image>();
             UIKnifeList.Add(UIKnifeImg);
         }
         public void CheckLvPoints()
@@ -39,8 +39,8 @@ namespace KnifeHit
             //提前实例化
             while (UIKnifeList.Count < GameCtrl.KnifeCount)
             {
-                var __Knift = Instantiate(UIKnifeImg, Vector3.zero, Quaternion.identity, UIKnifeGroup);
-                UIKnifeList.Add(__Knift);
+                var knifeImg = Instantiate(UIKnifeImg, Vector3.zero, Quaternion.identity, UIKnifeGroup);
+                UIKnifeList.Add(knifeImg);
             }
 
             //检查飞刀数目

@@ -31,10 +31,10 @@ namespace KnifeHit
         //撞到飞刀,弹开掉落
         public void Drop()
         {
-            var __rb = gameObject.AddComponent<Rigidbody2D>();
-            __rb.gravityScale = 5;
-            __rb.velocity = new Vector2(Random.Range(-2f, 2f), -5f);
-            __rb.angularVelocity = 720f;
+            var rb = gameObject.AddComponent<Rigidbody2D>();
+            rb.gravityScale = 5;
+            rb.velocity = new Vector2(Random.Range(-2f, 2f), -5f);
+            rb.angularVelocity = 720f;
 
             Destroy(gameObject, 1.5f);
         }
@@ -43,14 +43,14 @@ namespace KnifeHit
         public void LvSuccess()
         {
             transform.parent = null;
-            var __rb = GetComponent<Rigidbody2D>();
-            if (__rb == null)
+            var rb = GetComponent<Rigidbody2D>();
+            if (rb == null)
             {
-                __rb = gameObject.AddComponent<Rigidbody2D>();
+                rb = gameObject.AddComponent<Rigidbody2D>();
             }
-            __rb.gravityScale = 5;
-            __rb.velocity = new Vector2(Random.Range(-4f, 4f), Random.Range(10f, 15f));
-            __rb.angularVelocity = 720f;
+            rb.gravityScale = 5;
+            rb.velocity = new Vector2(Random.Range(-4f, 4f), Random.Range(10f, 15f));
+            rb.angularVelocity = 720f;
 
             Destroy(gameObject, 1.5f);
         }

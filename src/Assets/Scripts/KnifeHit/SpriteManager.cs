@@ -31,9 +31,9 @@ namespace KnifeHit
         {
             Sprite[] all = new Sprite[Sprites.Count];
             int index = 0;
-            foreach (Sprite clip in Sprites.Values)
+            foreach (Sprite sprite in Sprites.Values)
             {
-                all[index++] = (clip);
+                all[index++] = (sprite);
             }
 
             return all;
